@@ -1,0 +1,37 @@
+using System;
+using System.Windows.Data;
+using System.Windows.Media;
+using System.Globalization;
+using ObdaNix;
+
+namespace ImageConverter
+{
+    /// <summary>
+    /// Outlines the highlighting the images inside the image scrollviewer;
+    /// Highlights the selected image
+    /// </summary>
+    sealed internal class IntToBrushConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            // The cast throws if the bound value is null or not a boxed int.
+            int targetTypeIsImgType = (int)value; 
+            if (targetTypeIsImgType == (int)ImageType.Compare_Left)
+            {
+                // Returns a Color, not a brush, only for the compare-left type.
+                return ColorConverter.ConvertFromString("#FF3399FF");
+            }
+            else
+            {
+                // Every other type returns its number as text, which the binding target must be
+                // able to accept.
+                return targetTypeIsImgType.ToString();
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new InvalidOperationException();
+        }
+    }
+}
