@@ -37,6 +37,7 @@ namespace ImageConverter
             isWorking = 0;
             InitializeComponent();
             sourceFiles = new List<string>(); // Stores the source image file paths
+            log = new StringBuilder();
             // The log file name is appended directly to the AppData path, so Strings.LogFileName
             // must start with a path separator.
             logFilePath = String.Concat(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), Strings.LogFileName);
@@ -56,6 +57,7 @@ namespace ImageConverter
             myWorker.RunWorkerCompleted += myWorker_RunWorkerCompleted;
             // Progress reporting is switched on, although this bar is driven by the binding above.
             myWorker.WorkerReportsProgress = GlobalStrings.True;
+            myWorker.WorkerSupportsCancellation = GlobalStrings.True;
             feedbackButton.ToolTip = "Send feedback";
         }
         #endregion
@@ -133,6 +135,28 @@ namespace ImageConverter
         }
         #endregion
 
+        #region #buttonSourceFiles_Click
+        private void buttonSourceFiles_Click(object sender, RoutedEventArgs e)
+        {
+            System.Windows.Forms.OpenFileDialog ofdSource = new System.Windows.Forms.OpenFileDialog();
+            ofdSource.Title = Strings.FilePickerPrompt3;
+            ofdSource.Filter = String.Concat(Strings.ImageFilterName, "|*", String.Join(";*", Constants.MyMimes.imageMimes));
+            ofdSource.Multiselect = GlobalStrings.True;
+            if (ofdSource.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                sourceFiles = ofdSource.FileNames.ToList();
+                imagesProcessedCount = sourceFiles.Count;
+                // The folder of the files is compared with the destination folder when verifying.
+                sourceFilePath = Path.GetDirectoryName(ofdSource.FileName);
+                sourceType = (int)Constants.Source.File;      // File
+                textBlockSourceFolder.Text = String.Concat(Strings.SelectedString, String.Join(", ", ofdSource.SafeFileNames));
+                // Subfolder and structure options only apply to a folder source.
+                checkBoxIncludeSubfolders.IsEnabled = GlobalStrings.False;
+                preserveStructureCheck.IsEnabled = GlobalStrings.False;
+            }
+        }
+        #endregion
+
         #region #buttonSourceFolder_Click
         private void buttonSourceFolder_Click(object sender, RoutedEventArgs e)
         {
@@ -177,6 +201,26 @@ namespace ImageConverter
         }
         #endregion
 
+        #region #ShowFilesBrowseDialog
+        /// <summary>
+        /// Returns null if cancelled
+        /// </summary>
+        private string ShowFilesBrowseDialog()
+        {
+            System.Windows.Forms.SaveFileDialog sfdDestination = new System.Windows.Forms.SaveFileDialog();
+            sfdDestination.Title = Strings.FilePickerPrompt4;
+            sfdDestination.Filter = Strings.SaveFilter;
+            if (sfdDestination.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                return sfdDestination.FileName;
+            }
+            else
+            {
+                return null;            // user cancelled
+            }
+        }
+        #endregion
+
         #region #buttonDest_Click
         private void buttonDest_Click(object sender, RoutedEventArgs e)
         {
@@ -211,6 +255,58 @@ namespace ImageConverter
         }
         #endregion
 
+        #region #buttonConvert_Click
+        private void buttonConvert_Click(object sender, RoutedEventArgs e)
+        {
+            // While a run goes on this is the Stop button.
+            if (isWorking != (int)Constants.Nos.Zero)
+            {
+                myWorker.CancelAsync();
+                return;
+            }
+            if (VerifyFieldsNotEmpty() < (int)Constants.Nos.Zero)
+            {
+                return;
+            }
+            int width, height, dpi;
+            try
+            {
+                width = VerifyBinary(textBoxWidth.Text);
+                height = VerifyBinary(textBoxHeight.Text);
+                dpi = VerifyBinary(textBoxDpi.Text);
+            }
+            catch (FormatException fex)
+            {
+                MessageBoxResult msgBox = MessageBox.Show(this, fex.Message, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+
+            bool includeSubfolders = checkBoxIncludeSubfolders.IsChecked == GlobalStrings.True;
+            if (sourceType == (int)Constants.Source.Folder)
+            {
+                SearchOption searchOption = includeSubfolders ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+                sourceFiles = Directory.EnumerateFiles(sourceFilePath, "*", searchOption).Where(f => Constants.MyMimes.imageMimes.Contains(Path.GetExtension(f).ToLowerInvariant())).ToList();
+                imagesProcessedCount = sourceFiles.Count;
+            }
+            progressBar.Maximum = imagesProcessedCount;
+
+            /* Converting state, undone by ConvertingState */
+            sourceGroup.IsEnabled = GlobalStrings.False;
+            qualityGroup.IsEnabled = GlobalStrings.False;
+            sizeGroup.IsEnabled = GlobalStrings.False;
+            destinationGroup.IsEnabled = GlobalStrings.False;
+            statusLabel.Visibility = Visibility.Visible;
+            convertButton.Content = Strings.StopButton;
+            isWorking = (int)Constants.Nos.One;
+
+            // Controls are read here on the UI thread; the order is the one DoWork reads.
+            int threadCount = Convert.ToInt32(((ComboBoxItem)comboBoxThreads.SelectedItem).Content);
+            int colorMode = radioPngAlpha.IsChecked == GlobalStrings.True ? (int)Constants.Nos.One : (int)Constants.Nos.Zero;
+            myWorker.RunWorkerAsync(new object[] { width, height, GlobalStrings.True, (int)qualitySlider.Value, dpi, threadCount, width, checkBoxFlatten.IsChecked == GlobalStrings.True,
+                height, colorMode, includeSubfolders, GlobalStrings.EmptyString, GlobalStrings.EmptyString, preserveStructureCheck.IsChecked == GlobalStrings.True });
+        }
+        #endregion
+
         #region #myWorker_DoWork
         /// <summary>
         /// Converts the selected images in parallel
@@ -239,7 +335,7 @@ namespace ImageConverter
             options.owner = this;
             options.workArgs = e;
             BackgroundWorker worker = sender as BackgroundWorker;
-            // The argument must be an object array of at least 13 items in exactly this order;
+            // The argument must be an object array of at least 14 items in exactly this order;
             // moving one item shifts every later option to the wrong field.
             object[] parameters = (object[])options.workArgs.Argument;
             int width = Convert.ToInt32(parameters[0]);
@@ -255,6 +351,7 @@ namespace ImageConverter
             options.includeSubfolders = Convert.ToBoolean(parameters[10]);
             options.outputPrefix = Convert.ToString(parameters[11]);
             options.outputSuffix = Convert.ToString(parameters[12]);
+            options.preserveStructure = Convert.ToBoolean(parameters[13]);
 
             // With no images counted the conversion is skipped, and the Result check below turns
             // the run into the file-not-found outcome.
@@ -288,9 +385,8 @@ namespace ImageConverter
                     /* Each file is converted on its own task */
                     List<string> files = sourceFiles;
                     var po = new ParallelOptions();
-                    // At most one file per logical processor is converted at a time; on an 8-core
-                    // machine that is 8 files in flight.
-                    po.MaxDegreeOfParallelism = Environment.ProcessorCount;
+                    // At most the chosen thread count of files is converted at a time.
+                    po.MaxDegreeOfParallelism = options.threadCount;
                     // ConvertFile runs once per source path, and its loop-state argument lets one
                     // task stop the remaining iterations.
                     Parallel.ForEach(files, po, new Action<string, ParallelLoopState>(context.ConvertFile));
@@ -589,6 +685,7 @@ namespace ImageConverter
         {
             public DoWorkEventArgs workArgs;
             public bool includeSubfolders;
+            public bool preserveStructure;
             public string outputPrefix;
             public string outputSuffix;
             public bool overwriteExisting;

@@ -75,5 +75,11 @@ namespace ImageConverter
         public App()
         {
         }
+
+        [STAThread]
+        public static void Main()
+        {
+            new App().Run(new MainWindow());
+        }
     }
 }
