@@ -18,14 +18,13 @@ namespace ImageConverter
             int targetTypeIsImgType = (int)value; 
             if (targetTypeIsImgType == (int)ImageType.Compare_Left)
             {
-                // Returns a Color, not a brush, only for the compare-left type.
-                return ColorConverter.ConvertFromString("#FF3399FF");
+                // The compare-left type gets the highlight brush.
+                return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF3399FF"));
             }
             else
             {
-                // Every other type returns its number as text, which the binding target must be
-                // able to accept.
-                return targetTypeIsImgType.ToString();
+                // Every other type gets no highlight.
+                return Brushes.Transparent;
             }
         }
 

@@ -79,7 +79,8 @@ namespace ImageConverter
                 {
                     MessageBoxResult msgBoxResult = MessageBox.Show(Strings.Dialog11, Strings.Oops, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
                 }
-                else
+                // The done code shows no dialog; the destination folder is opened below.
+                else if (err != Strings.DoneCode)
                 {
                     MessageBoxResult msgBoxResult = MessageBox.Show(Strings.Dialog24, Strings.Error, MessageBoxButton.OKCancel, MessageBoxImage.Error);
                 }

@@ -31,7 +31,7 @@ namespace ImageConverter
         #region #Captions and buttons
         public const string Oops = "Oops!";
         public const string FYI = "Please note";
-        public const string Error = "Conversion finished";
+        public const string Error = "Error";
         public const string CloseButton = "Close";
         public const string InstructionsButton = "Instructions";
         public const string AboutButton = "About";
@@ -56,7 +56,7 @@ namespace ImageConverter
         public const string Dialog9 = "No images were found to convert.";
         public const string Dialog11 = "An image could not be converted. The log lists what went wrong.";
         public const string Dialog13 = "Without the folder structure every image is saved straight into the destination folder, and images with the same name replace each other. Continue?";
-        public const string Dialog24 = "The conversion has finished. Any image that could not be converted is listed in the log.";
+        public const string Dialog24 = "The conversion ended with an unexpected result. The log lists any image that could not be converted.";
         public const string Dialog34 = "The output file is the source file itself. Please choose another output file.";
         public const string Dialog35 = "Several images cannot be saved to one file. Please choose a destination folder.";
         public const string Dialog36 = "A source folder needs a destination folder, not a file. Please choose a destination folder.";
