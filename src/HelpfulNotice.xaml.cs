@@ -21,8 +21,8 @@ namespace ImageConverter
 
             // The file is read whole into memory and loaded as RTF despite its extension; a
             // missing file throws here and the control cannot be constructed.
-            string FullTextFileName = @IoPath.Combine(Globals.Readme_Folder, "Messages.db");            
-            MemoryStream stream = new MemoryStream(File.ReadAllBytes("" + FullTextFileName));
+            string FullTextFileName = IoPath.Combine(Globals.Readme_Folder, "Messages.db");            
+            MemoryStream stream = new MemoryStream(File.ReadAllBytes(FullTextFileName));
 
             // Loading into the selection replaces the box's empty initial content with the
             // document.

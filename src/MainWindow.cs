@@ -73,27 +73,27 @@ namespace ImageConverter
                 if (err == Strings.FNF)
                 {
                     progressBar.Value = progressBar.Minimum;      // reset progress bar to zero
-                    MessageBoxResult msgBoxResult = MessageBox.Show(Strings.Dialog9, Strings.FNF, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MessageBox.Show(Strings.Dialog9, Strings.FNF, MessageBoxButton.OK, MessageBoxImage.Warning);
                 }
                 else if (err == Strings.InvOp)
                 {
-                    MessageBoxResult msgBoxResult = MessageBox.Show(Strings.Dialog11, Strings.Oops, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
+                    MessageBox.Show(Strings.Dialog11, Strings.Oops, MessageBoxButton.OKCancel, MessageBoxImage.Warning);
                 }
                 // The done code shows no dialog; the destination folder is opened below.
                 else if (err != Strings.DoneCode)
                 {
-                    MessageBoxResult msgBoxResult = MessageBox.Show(Strings.Dialog24, Strings.Error, MessageBoxButton.OKCancel, MessageBoxImage.Error);
+                    MessageBox.Show(Strings.Dialog24, Strings.Error, MessageBoxButton.OKCancel, MessageBoxImage.Error);
                 }
             }
 
             else if (e.Cancelled)           // background worker was cancelled
             {
-                MessageBoxResult msgBoxResult = MessageBox.Show(this, Strings.Dialog2, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this, Strings.Dialog2, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
             else                            // background worker returned an error
             {
-                MessageBoxResult msgBoxResult = MessageBox.Show(this, "Oops! Something went wrong there", Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this, "Oops! Something went wrong there", Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Error);
             }
 
             // The UI is restored before the log is written, and isWorking is cleared last so a new
@@ -278,7 +278,7 @@ namespace ImageConverter
             }
             catch (FormatException fex)
             {
-                MessageBoxResult msgBox = MessageBox.Show(this, fex.Message, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Error);
+                MessageBox.Show(this, fex.Message, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
 
@@ -335,12 +335,9 @@ namespace ImageConverter
             // file's task can reach the window and set the shared Result.
             options.owner = this;
             options.workArgs = e;
-            BackgroundWorker worker = sender as BackgroundWorker;
             // The argument must be an object array of at least 14 items in exactly this order;
             // moving one item shifts every later option to the wrong field.
             object[] parameters = (object[])options.workArgs.Argument;
-            int width = Convert.ToInt32(parameters[0]);
-            int height = Convert.ToInt32(parameters[1]);
             options.overwriteExisting = Convert.ToBoolean(parameters[2]);
             int quality = Convert.ToInt32(parameters[3]);
             options.dpi = Convert.ToInt32(parameters[4]);
@@ -362,11 +359,10 @@ namespace ImageConverter
                 {
                     ConversionContext context = new ConversionContext();
                     context.options = options;
-                    System.Drawing.Imaging.Encoder encoder = System.Drawing.Imaging.Encoder.Quality;
                     context.encoderParams = new EncoderParameters((int)Constants.Nos.One);
                     // A single Quality parameter is built once here and shared by every file's
                     // task.
-                    context.encoderParams.Param[(int)Constants.Nos.Zero] = new EncoderParameter(encoder, quality);   // quality
+                    context.encoderParams.Param[(int)Constants.Nos.Zero] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, quality);   // quality
                     // Colour mode 0 means opaque 24-bit JPEG output; any other value means 32-bit
                     // ARGB PNG so the alpha channel can be kept.
                     if (options.colorMode == (int)Constants.Nos.Zero)
@@ -384,13 +380,12 @@ namespace ImageConverter
                     }
 
                     /* Each file is converted on its own task */
-                    List<string> files = sourceFiles;
                     var po = new ParallelOptions();
                     // At most the chosen thread count of files is converted at a time.
                     po.MaxDegreeOfParallelism = options.threadCount;
                     // ConvertFile runs once per source path, and its loop-state argument lets one
                     // task stop the remaining iterations.
-                    Parallel.ForEach(files, po, new Action<string, ParallelLoopState>(context.ConvertFile));
+                    Parallel.ForEach(sourceFiles, po, context.ConvertFile);
                 }
                 catch (Exception tlex)
                 {
@@ -555,7 +550,7 @@ namespace ImageConverter
             // have been chosen.
             if (sourceType == (int)Constants.Source.Nil || outputType == (int)Constants.Output.Nil)
             {
-                MessageBoxResult msgBox = MessageBox.Show(this, Strings.Dialog3, Strings.Oops, MessageBoxButton.OKCancel, MessageBoxImage.Error);
+                MessageBox.Show(this, Strings.Dialog3, Strings.Oops, MessageBoxButton.OKCancel, MessageBoxImage.Error);
                 return (int)Constants.Verification.Failed1;    // a field is empty
             }
 
@@ -566,7 +561,7 @@ namespace ImageConverter
                 // Both fields must not point to the same file
                 if (sourceFiles.ElementAtOrDefault((int)Constants.Nos.Zero) == singleFilePath)
                 {
-                    MessageBoxResult msgBox = MessageBox.Show(this, Strings.Dialog34, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MessageBox.Show(this, Strings.Dialog34, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
                     return (int)Constants.Verification.Failed2;    // fields point to the same file
                 }
                 return (int)Constants.FileChecks.IsSameFile2;
@@ -575,14 +570,14 @@ namespace ImageConverter
             // Several source files cannot be written to one output file.
             if (sourceType == (int)Constants.Source.File && outputType == (int)Constants.Output.File && imagesProcessedCount != (int)Constants.Nos.One)
             {
-                MessageBoxResult msgBox = MessageBox.Show(this, Strings.Dialog35, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show(this, Strings.Dialog35, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return (int)Constants.Verification.Failed3;
             }
 
             // A source folder needs a destination folder, not a single file.
             if (sourceType == (int)Constants.Source.Folder && outputType == (int)Constants.Output.File)
             {
-                MessageBoxResult msgBox = MessageBox.Show(this, Strings.Dialog36, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show(this, Strings.Dialog36, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return (int)Constants.Verification.Failed4;
             }
 
@@ -592,7 +587,7 @@ namespace ImageConverter
                 // Source and destination folders point to the same place
                 if (sourceFilePath == destFilePath)
                 {
-                    MessageBoxResult mbr = MessageBox.Show(this, Strings.Dialog37, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MessageBox.Show(this, Strings.Dialog37, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
                     return (int)Constants.Verification.Failed5;
                 }
                 return (int)Constants.Verification.Fullfilled;
@@ -602,7 +597,7 @@ namespace ImageConverter
             {
                 if (sourceFilePath == destFilePath)
                 {
-                    MessageBoxResult mbr = MessageBox.Show(this, Strings.Dialog38, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
+                    MessageBox.Show(this, Strings.Dialog38, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
                     return (int)Constants.Verification.Failed6;
                 }
                 return (int)Constants.Verification.Fullfilled2;
@@ -611,7 +606,7 @@ namespace ImageConverter
             // A single source file must be given an output file name rather than a folder.
             if (sourceType == (int)Constants.Source.File && outputType == (int)Constants.Output.Folder && imagesProcessedCount == (int)Constants.Nos.One)
             {
-                MessageBoxResult msgResult = MessageBox.Show(this, Strings.Dialog39, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show(this, Strings.Dialog39, Strings.Oops, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return (int)Constants.Verification.Failed7;
             }
 

@@ -20,8 +20,8 @@ namespace ImageConverter
 
             // Same pattern as the messages view: a missing or unreadable file throws from the
             // constructor.
-            string FullTextFileName = @IoPath.Combine(Globals.Readme_Folder, "Readme.db");
-            MemoryStream stream = new MemoryStream(File.ReadAllBytes("" + FullTextFileName));
+            string FullTextFileName = IoPath.Combine(Globals.Readme_Folder, "Readme.db");
+            MemoryStream stream = new MemoryStream(File.ReadAllBytes(FullTextFileName));
 
             // The stream must hold RTF, otherwise loading fails.
             ContentBox.Selection.Load(stream, DataFormats.Rtf);
