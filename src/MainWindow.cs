@@ -34,7 +34,7 @@ namespace ImageConverter
         #region #MainWindow
         public MainWindow()
         {
-            isWorking = 0;
+            isWorking = (int)Constants.Nos.Zero;
             InitializeComponent();
             sourceFiles = new List<string>(); // Stores the source image file paths
             log = new StringBuilder();
@@ -100,7 +100,7 @@ namespace ImageConverter
             // run cannot begin while the log is still being handled.
             ConvertingState();
             RecordLog_New();
-            isWorking = 0;
+            isWorking = (int)Constants.Nos.Zero;
         }
         #endregion
 
@@ -458,7 +458,7 @@ namespace ImageConverter
             progressBar.Minimum = (int)Constants.ReceptacleDefaults.Zero;
             convertButton.Content = "Start";
             statusLabel.Visibility = Visibility.Hidden;
-            isWorking = 0;
+            isWorking = (int)Constants.Nos.Zero;
         }
         #endregion
 
