@@ -15,8 +15,8 @@ namespace ImageConverter
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The cast throws if the bound value is null or not a boxed int.
-            int targetTypeIsImgType = (int)value; 
-            if (targetTypeIsImgType == (int)ImageType.Compare_Left)
+            int imageType = (int)value; 
+            if (imageType == (int)ImageType.Compare_Left)
             {
                 // The compare-left type gets the highlight brush.
                 return new SolidColorBrush((Color)ColorConverter.ConvertFromString("#FF3399FF"));

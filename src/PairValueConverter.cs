@@ -13,11 +13,11 @@ namespace ImageConverter
     public object Convert(object[] values, System.Type targetType, object parameter, CultureInfo culture)
         {
             // Both bound values must be boxed ints; null or other types throw on the cast.
-            int int1 = (int)values[0];
-            int int2 = (int)values[1];
+            int count = (int)values[0];
+            int total = (int)values[1];
             // The text is built before formatting, so 3 and 10 give "3 of 10" and the culture has
             // no effect.
-            return string.Format(Globals.Current_Culture, int1 + " of " + int2);            
+            return string.Format(Globals.Current_Culture, count + " of " + total);            
         }
 
         public object[] ConvertBack(object value, System.Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
