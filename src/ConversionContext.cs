@@ -75,7 +75,7 @@ namespace ImageConverter
                     }
                     lock (padlock)
                     {
-                        MyInt.Number++;
+                        progressCount.Number++;
                     }
                     options.workArgs.Result = Strings.DoneCode;
                 }

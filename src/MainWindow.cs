@@ -21,7 +21,7 @@ namespace ImageConverter
         private RtfNoteView instForm;
         private RtfDocumentView aboutForm;
         private string sourceFilePath = GlobalStrings.EmptyString, destFilePath = GlobalStrings.EmptyString;    // Paths of source and destination respectively
-        private static ObservableNumber MyInt;                                                                  // Record progress of image conversion
+        private static ObservableNumber progressCount;                                                          // Record progress of image conversion
         private int outputType;
         private int imagesProcessedCount;
         private static string singleFilePath;                                                                   // Path to file chosen by the user
@@ -44,13 +44,13 @@ namespace ImageConverter
             /* Initializing variables */
             sourceType = (int)Constants.Source.Nil;        // Nothing
             outputType = (int)Constants.Output.Nil;
-            MyInt = new ObservableNumber((int)Constants.ImageProcessed.Zero);
+            progressCount = new ObservableNumber((int)Constants.ImageProcessed.Zero);
             /* initializing background worker */
             myWorker = new BackgroundWorker();
-            // The progress bar follows the property of MyInt named by Strings.ValueFieldName, so
-            // tasks advance the bar by updating that number.
+            // The progress bar follows the property of progressCount named by
+            // Strings.ValueFieldName, so tasks advance the bar by updating that number.
             Binding bindProgress = new Binding();
-            bindProgress.Source = MyInt;
+            bindProgress.Source = progressCount;
             bindProgress.Path = new PropertyPath(Strings.ValueFieldName);
             BindingOperations.SetBinding(progressBar, ProgressBar.ValueProperty, bindProgress);
             myWorker.DoWork += myWorker_DoWork;
@@ -118,7 +118,7 @@ namespace ImageConverter
             instForm.Height = (int)Constants.AboutAndInstWindowSizes.Height;
             instForm.MinWidth = (int)Constants.AboutAndInstWindowSizes.MinWidth;
             instForm.MinHeight = (int)Constants.AboutAndInstWindowSizes.MinHeight;
-            installToggle.Content = Strings.CloseButton;
+            instructionsToggle.Content = Strings.CloseButton;
             mainGrid.Children.Add(instForm);
         }
         #endregion
@@ -131,7 +131,7 @@ namespace ImageConverter
             {
                 mainGrid.Children.Remove(instForm);
                 instForm = null;
-                installToggle.Content = Strings.InstructionsButton;
+                instructionsToggle.Content = Strings.InstructionsButton;
             }
         }
         #endregion
@@ -272,9 +272,9 @@ namespace ImageConverter
             int width, height, dpi;
             try
             {
-                width = VerifyBinary(textBoxWidth.Text);
-                height = VerifyBinary(textBoxHeight.Text);
-                dpi = VerifyBinary(textBoxDpi.Text);
+                width = VerifyNumber(textBoxWidth.Text);
+                height = VerifyNumber(textBoxHeight.Text);
+                dpi = VerifyNumber(textBoxDpi.Text);
             }
             catch (FormatException fex)
             {
@@ -614,12 +614,12 @@ namespace ImageConverter
         }
         #endregion
 
-        #region #VerifyBinary
+        #region #VerifyNumber
         /// <summary>
         /// Parses a numeric text field and returns the default pixel value when the field is null
         /// or empty.
         /// </summary>
-        private int VerifyBinary(string str)
+        private int VerifyNumber(string str)
         {
             if (str == null || str == "")
             {
@@ -643,7 +643,7 @@ namespace ImageConverter
         {
             // Unchecking the Instructions toggle removes its view first, so only one overlay is
             // shown at a time.
-            installToggle.IsChecked = GlobalStrings.False;
+            instructionsToggle.IsChecked = GlobalStrings.False;
             aboutForm = new RtfDocumentView();
             aboutForm.HorizontalAlignment = HorizontalAlignment.Center;
             aboutForm.VerticalAlignment = VerticalAlignment.Center;
